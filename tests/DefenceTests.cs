@@ -30,10 +30,10 @@ public class DefenceTests
     public void FiresUpRightAboutTwoSecondsAfterAnEnemyIsOnItsSightLine(GameObject shooter, string shot) {
         Game.Place(shooter, 0f, 0f);
         Game.Run(3f);
-        Assert.Equal(0, Game.Count(shot));
+        Assert.Equal(0, Scene.Count(shot));
         Game.Place(Game.Archer, 5f, 2.5f);
         Game.Run(1.9f);
-        Assert.Equal(0, Game.Count(shot));
+        Assert.Equal(0, Scene.Count(shot));
         Game.Run(0.3f);
         var velocity = GameObject.Find(shot).GetComponent<Rigidbody2D>().velocity;
         Assert.Equal(new Vector3(0.75f, 0.375f, 0f), velocity);
@@ -44,9 +44,9 @@ public class DefenceTests
         Game.Place(Game.Batcave, 0f, 0f);
         Game.Place(Game.Archer, 5.5f, 2.75f);
         Game.Run(5.4f);
-        Assert.Equal(1, Game.Count("Defense_Bat(Clone)"));
+        Assert.Equal(1, Scene.Count("Defense_Bat(Clone)"));
         Game.Run(0.3f);
-        Assert.Equal(2, Game.Count("Defense_Bat(Clone)"));
+        Assert.Equal(2, Scene.Count("Defense_Bat(Clone)"));
     }
 
     [Fact]

@@ -40,10 +40,10 @@ public class EnemyTests
         float stoppedAt = archer.transform.position.x;
         Assert.Equal("Archer_Firing", archer.GetComponent<Animator>().state);
         Game.Run(1.9f);
-        Assert.Equal(1, Game.Count("Enemy_Archer_Arrow(Clone)"));
+        Assert.Equal(1, Scene.Count("Enemy_Archer_Arrow(Clone)"));
         Assert.Equal(new Vector3(-1f, -0.5f, 0f), GameObject.Find("Enemy_Archer_Arrow(Clone)").GetComponent<Rigidbody2D>().velocity);
         Game.Run(3f);
-        Assert.Equal(2, Game.Count("Enemy_Archer_Arrow(Clone)"));
+        Assert.Equal(2, Scene.Count("Enemy_Archer_Arrow(Clone)"));
         Assert.Equal(stoppedAt, archer.transform.position.x);
     }
 

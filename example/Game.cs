@@ -100,6 +100,4 @@ public static class Game
             PlayerLoop.Step(0.02f);
         }
     }
-
-    public static int Count(string name) => PlayerLoop.objects.Count(obj => obj.name == name);
 }
