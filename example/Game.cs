@@ -50,7 +50,7 @@ public static class Game
     private static Sprite[] Sprites(string name) => Enumerable.Range(0, 3).Select(i => new Sprite { name = name + " " + i }).ToArray();
 
     // Sets a serialized field, as the inspector does.
-    public static void Set(Object target, string field, object value) =>
+    private static void Set(Object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 
     // A new scene: the managers with their texts, the two borders at the sides, and the player.

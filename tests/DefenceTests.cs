@@ -56,8 +56,10 @@ public class DefenceTests
         Assert.Matches("^Defense_Tombstone [0-2]$", tombstone.GetComponent<SpriteRenderer>().sprite.name);
     }
 
-    [Theory, MemberData(nameof(Shooters))]
-    public void ArcherStandingOnItWearsItDownAndWalksOn(GameObject shooter, string shot) {
+    public static TheoryData<GameObject> Shooting => new() { Game.Batcave, Game.Tombstone };
+
+    [Theory, MemberData(nameof(Shooting))]
+    public void ArcherStandingOnItWearsItDownAndWalksOn(GameObject shooter) {
         var defence = Game.Place(shooter, 0f, 0f);
         var archer = Game.Place(Game.Archer, 0f, 0f).transform;
         Game.Run(0.1f);
