@@ -14,7 +14,6 @@ public class Defense_Wall : MonoBehaviour
     void Start()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
-        spriteRenderer = GetComponent<SpriteRenderer>();
         int sortingOrder = (int)((transform.position.y + 0.3f) * 100);
         spriteRenderer.sortingOrder = (-sortingOrder);
     }
