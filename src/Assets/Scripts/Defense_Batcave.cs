@@ -43,9 +43,9 @@ public class Defense_Batcave : MonoBehaviour
 
     private void Raycasting() {
         Debug.DrawLine(sightStart.position, sightEnd.position, Color.cyan);
-        Collider2D batData = Physics2D.Linecast(sightStart.position, sightEnd.position, 1 << LayerMask.NameToLayer("Enemy")); //Check for enemy interaction
+        Collider2D enemyInSight = Physics2D.Linecast(sightStart.position, sightEnd.position, 1 << LayerMask.NameToLayer("Enemy")); //Check for enemy interaction
 
-        if(batData) {
+        if(enemyInSight) {
             StartCoroutine(Fire());
         } else {
             _firing = false;

@@ -46,9 +46,9 @@ public class Defense_Tombstone : MonoBehaviour
 
     private void Raycasting() {
         Debug.DrawLine(sightStart.position, sightEnd.position, Color.cyan);
-        Collider2D ghostData = Physics2D.Linecast(sightStart.position, sightEnd.position, 1 << LayerMask.NameToLayer("Enemy")); //Check for enemy interaction
+        Collider2D enemyInSight = Physics2D.Linecast(sightStart.position, sightEnd.position, 1 << LayerMask.NameToLayer("Enemy")); //Check for enemy interaction
 
-        if(ghostData) {
+        if(enemyInSight) {
             StartCoroutine(Fire());
         } else {
             _firing = false;
